@@ -1,0 +1,9 @@
+namespace Entidades.Enumerados
+{
+    public enum EstadoAtencion
+    {
+        Creada = 1,
+        Gestionada = 2,
+        Terminada = 3
+    }
+}

@@ -1,0 +1,8 @@
+namespace Entidades.Enumerados
+{
+    public enum Rol
+    {
+        Administrador = 1,
+        Usuario = 2
+    }
+}

@@ -1,0 +1,7 @@
+namespace Entidades
+{
+    public class FiltroConsultaUsuarios: FiltroConsultaPersonas
+    {
+        public string NombreUsuario { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Entidades
+{
+    public class Respuesta: Maestro
+    {
+        public decimal Puntaje { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Entidades
+{
+    public class Sexo : Maestro
+    {
+        public string Codigo { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Api.Models.DataTable;
+
+public enum OrderDirection
+{
+    Asc,
+    Desc
+}
