@@ -49,7 +49,7 @@ public class PersonaController : ControllerBase
             throw;
         }
 
-        var respuesta = mapper.Map<PersonaModel>(entidad);
+        var respuesta = mapper.Map<PersonaModel>(servicioPersona.ObtenerPersona(entidad.IdPersona));
         return Ok(respuesta);
 
     }
@@ -105,7 +105,7 @@ public class PersonaController : ControllerBase
         filtroConsultaPersonas.PrimerApellido = parameters.Columns[4].Search.Value;
         filtroConsultaPersonas.SegundoApellido = parameters.Columns[5].Search.Value;
 
-        var personas = servicioPersona.ObtenerPersonas(filtroConsultaPersonas, parameters.Start + 1, parameters.Length, ref recordsFiltered);
+        var personas = servicioPersona.ObtenerPersonas(filtroConsultaPersonas, parameters.Start + 1, parameters.Length, out recordsFiltered);
 
         var personasModel = mapper.Map<List<PersonaModel>>(personas);
 

@@ -94,7 +94,7 @@ public class UsuarioController : ControllerBase
         filtroConsultaUsuario.PrimerApellido = parameter.Columns[4].Search.Value;
         filtroConsultaUsuario.SegundoApellido = parameter.Columns[5].Search.Value;
 
-        var listaUsuario = servicioUsuario.ObtenerUsuarios(filtroConsultaUsuario, parameter.Start + 1, parameter.Length, ref recordsFiltered);
+        var listaUsuario = servicioUsuario.ObtenerUsuarios(filtroConsultaUsuario, parameter.Start + 1, parameter.Length, out recordsFiltered);
 
         var usuariosModel = mapper.Map<List<UsuarioListadoModel>>(listaUsuario);
 

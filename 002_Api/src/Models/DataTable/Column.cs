@@ -1,0 +1,7 @@
+namespace Api.Models.DataTable;
+
+public class Column
+{
+    public string Data { get; set; }
+    public Search Search { get; set; }
+}

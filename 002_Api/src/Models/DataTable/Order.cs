@@ -1,0 +1,7 @@
+namespace Api.Models.DataTable;
+
+public class Order
+{
+    public int Column { get; set; }
+    public string Dir { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace Api.Models.DataTable;
+
+public class Search
+{
+    public string Value { get; set; }
+}

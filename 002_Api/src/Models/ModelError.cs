@@ -1,0 +1,7 @@
+namespace Api.Models
+{
+    public class ModelError
+    {
+        public string Mensaje { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Api.Models
+{
+    public class RespuestaModel<T>
+    {
+        public RespuestaModel(T datos)
+        {
+            Datos = datos;
+        }
+
+        public T Datos { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Api.Models
+{
+    public class TerminarEscalaPersonaModel
+    {
+        public long Id { get; set; }
+    }
+}
