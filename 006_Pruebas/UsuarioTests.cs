@@ -1,0 +1,121 @@
+using System.Net;
+using System.Net.Http.Json;
+using System.Text.Json;
+
+namespace Pruebas
+{
+    public class UsuarioTests(Api api) : IClassFixture<Api>
+    {
+        private static object Usuario(string nombreUsuario, string documento, int[] roles, long idUsuario = 0, string clave = "Clave#1", string primerNombre = "Ana")
+        {
+            return new
+            {
+                idUsuario, nombreUsuario, clave, activo = true, roles,
+                persona = new { idTipoDocumento = 1, numeroDocumento = documento, primerNombre, segundoNombre = "", primerApellido = "Prueba", segundoApellido = "", fechaNacimiento = "1990-01-01", idSexo = 1, idCiudad = 5001 }
+            };
+        }
+
+        private static async Task<long> Crear(HttpClient cliente, object usuario)
+        {
+            return (await Api.Json(await cliente.PostAsJsonAsync("api/Usuario", usuario))).GetProperty("idUsuario").GetInt64();
+        }
+
+        private static async Task<int[]> Roles(HttpClient cliente, long id)
+        {
+            return (await Api.Json(await cliente.GetAsync($"api/Usuario/{id}"))).GetProperty("roles").EnumerateArray().Select(r => r.GetInt32()).ToArray();
+        }
+
+        [Fact]
+        public async Task Crear_consultar_actualizar_listar_y_eliminar_un_usuario()
+        {
+            var cliente = await api.Cliente();
+            var nombre = "u" + Api.Unico();
+            var documento = Api.Unico();
+
+            var id = await Crear(cliente, Usuario(nombre, documento, [2]));
+            var consultado = await Api.Json(await cliente.GetAsync($"api/Usuario/{id}"));
+            Assert.Equal(nombre, consultado.GetProperty("nombreUsuario").GetString());
+            Assert.Equal(documento, consultado.GetProperty("persona").GetProperty("numeroDocumento").GetString());
+            Assert.Equal(new[] { 2 }, await Roles(cliente, id));
+
+            await Api.Json(await cliente.PutAsJsonAsync($"api/Usuario/{id}", Usuario(nombre + "x", documento, [1], id, primerNombre: "Eva")));
+            Assert.Equal("Eva", (await Api.Json(await cliente.GetAsync($"api/Usuario/{id}"))).GetProperty("persona").GetProperty("primerNombre").GetString());
+
+            var columnas = new[] { "NombreUsuario", "NumeroDocumento", "PrimerNombre", "SegundoNombre", "PrimerApellido", "SegundoApellido" };
+            var listado = await Api.Json(await cliente.PostAsJsonAsync("api/Usuario/ObtenerUsuarios", Api.Listado(columnas, new() { [0] = nombre + "x" })));
+            Assert.Equal(1, listado.GetProperty("recordsTotal").GetInt32());
+            Assert.Equal(id, listado.GetProperty("data")[0].GetProperty("idUsuario").GetInt64());
+
+            (await cliente.DeleteAsync($"api/Usuario/{id}")).EnsureSuccessStatusCode();
+            Assert.Equal(HttpStatusCode.NotFound, (await cliente.GetAsync($"api/Usuario/{id}")).StatusCode);
+        }
+
+        [Fact]
+        public async Task Un_usuario_con_rol_Usuario_ingresa_con_su_clave_y_recibe_403_en_usuarios()
+        {
+            var administrador = await api.Cliente();
+            var nombre = "u" + Api.Unico();
+            var documento = Api.Unico();
+            var id = await Crear(administrador, Usuario(nombre, documento, [2], clave: "Secreta#9"));
+
+            var cliente = await api.Cliente(nombre, "Secreta#9");
+
+            Assert.Equal(HttpStatusCode.OK, (await cliente.GetAsync($"api/Persona/NumeroDocumento/{documento}")).StatusCode);
+            var respuestas = new[]
+            {
+                await cliente.GetAsync($"api/Usuario/{id}"),
+                await cliente.PostAsJsonAsync("api/Usuario", Usuario("u" + Api.Unico(), Api.Unico(), [1])),
+                await cliente.PutAsJsonAsync($"api/Usuario/{id}", Usuario(nombre, documento, [1], id)),
+                await cliente.PostAsJsonAsync("api/Usuario/ObtenerUsuarios", new { }),
+                await cliente.DeleteAsync($"api/Usuario/{id}")
+            };
+            Assert.All(respuestas, r => Assert.Equal(HttpStatusCode.Forbidden, r.StatusCode));
+        }
+
+        [Fact]
+        public async Task Un_nombre_de_usuario_repetido_responde_400_con_su_mensaje()
+        {
+            var cliente = await api.Cliente();
+            var nombre = "u" + Api.Unico();
+            await Crear(cliente, Usuario(nombre, Api.Unico(), [2]));
+            var otro = await Crear(cliente, Usuario("u" + Api.Unico(), Api.Unico(), [2]));
+
+            var alCrear = await cliente.PostAsJsonAsync("api/Usuario", Usuario(nombre, Api.Unico(), [2]));
+            var alActualizar = await cliente.PutAsJsonAsync($"api/Usuario/{otro}", Usuario(nombre, Api.Unico(), [2], otro));
+
+            foreach (var respuesta in new[] { alCrear, alActualizar })
+            {
+                Assert.Equal(HttpStatusCode.BadRequest, respuesta.StatusCode);
+                Assert.Contains(nombre, (await respuesta.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("mensaje").GetString());
+            }
+        }
+
+        [Fact]
+        public async Task Actualizar_quita_los_roles_retirados_y_sin_clave_conserva_la_anterior()
+        {
+            var cliente = await api.Cliente();
+            var nombre = "u" + Api.Unico();
+            var documento = Api.Unico();
+            var id = await Crear(cliente, Usuario(nombre, documento, [1, 2]));
+
+            await Api.Json(await cliente.PutAsJsonAsync($"api/Usuario/{id}", Usuario(nombre, documento, [2], id, clave: "")));
+
+            Assert.Equal(new[] { 2 }, await Roles(cliente, id));
+            Assert.Equal(HttpStatusCode.OK, (await api.Ingresar(nombre, "Clave#1")).StatusCode);
+        }
+
+        [Fact]
+        public async Task Crear_un_usuario_con_el_documento_de_una_persona_existente_la_reusa()
+        {
+            var cliente = await api.Cliente();
+            var documento = Api.Unico();
+            var idPersona = await Api.CrearPersona(cliente, documento);
+
+            await Crear(cliente, Usuario("u" + Api.Unico(), documento, [2], primerNombre: "Rosa"));
+
+            var persona = await Api.Json(await cliente.GetAsync($"api/Persona/NumeroDocumento/{documento}"));
+            Assert.Equal(idPersona, persona.GetProperty("idPersona").GetInt64());
+            Assert.Equal("Rosa", persona.GetProperty("primerNombre").GetString());
+        }
+    }
+}
