@@ -11,7 +11,7 @@ namespace Pruebas
             return new
             {
                 idUsuario, nombreUsuario, clave, activo = true, roles,
-                persona = new { idTipoDocumento = 1, numeroDocumento = documento, primerNombre, segundoNombre = "", primerApellido = "Prueba", segundoApellido = "", fechaNacimiento = "1990-01-01", idSexo = 1, idCiudad = 5001 }
+                persona = Api.Persona(documento, primerNombre: primerNombre)
             };
         }
 
