@@ -46,16 +46,21 @@ namespace Pruebas
             return (await Json(await cliente.PostAsJsonAsync("api/Persona", Persona(documento, primerApellido)))).GetProperty("idPersona").GetInt64();
         }
 
+        public static long[] Ids(JsonElement listado, string propiedad)
+        {
+            return listado.GetProperty("data").EnumerateArray().Select(e => e.GetProperty(propiedad).GetInt64()).ToArray();
+        }
+
         /// <summary>
         /// Petición de DataTables: una columna por nombre, con el filtro que indique su posición.
         /// </summary>
-        public static object Listado(string[] columnas, Dictionary<int, string> filtros, int columnaOrden = 0, string direccion = "asc")
+        public static object Listado(string[] columnas, Dictionary<int, string> filtros, int columnaOrden = 0, string direccion = "asc", int pagina = 0, int tamano = 50)
         {
             return new
             {
                 draw = 1,
-                start = 0,
-                length = 50,
+                start = pagina,
+                length = tamano,
                 columns = columnas.Select((data, i) => new { data, search = new { value = filtros.GetValueOrDefault(i, "") } }),
                 order = new[] { new { column = columnaOrden, dir = direccion } }
             };

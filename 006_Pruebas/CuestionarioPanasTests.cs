@@ -13,14 +13,14 @@ namespace Pruebas
             return (await Api.Json(await cliente.PostAsJsonAsync("api/CuestionarioPanas", new { idPersona, idEstado = 1, respuestas }))).GetProperty("id").GetInt64();
         }
 
-        private static async Task<JsonElement> Listado(HttpClient cliente, Dictionary<int, string> filtros, string direccion = "asc")
+        private static async Task<JsonElement> Listado(HttpClient cliente, Dictionary<int, string> filtros, string direccion = "asc", int columnaOrden = 0, int pagina = 0, int tamano = 50)
         {
-            return await Api.Json(await cliente.PostAsJsonAsync("api/CuestionarioPanas/Listado", Api.Listado(Columnas, filtros, 0, direccion)));
+            return await Api.Json(await cliente.PostAsJsonAsync("api/CuestionarioPanas/Listado", Api.Listado(Columnas, filtros, columnaOrden, direccion, pagina, tamano)));
         }
 
         private static long[] Ids(JsonElement listado)
         {
-            return listado.GetProperty("data").EnumerateArray().Select(e => e.GetProperty("id").GetInt64()).ToArray();
+            return Api.Ids(listado, "id");
         }
 
         [Fact]
@@ -84,6 +84,19 @@ namespace Pruebas
 
             Assert.Equal([primero, segundo], Ids(await Listado(cliente, new() { [2] = documento }, "asc")));
             Assert.Equal([segundo, primero], Ids(await Listado(cliente, new() { [2] = documento }, "desc")));
+        }
+
+        [Fact]
+        public async Task El_listado_ordena_todos_los_cuestionarios_antes_de_tomar_la_pagina()
+        {
+            var cliente = await api.Cliente();
+            var apellido = Api.Unico();
+            var a = await Crear(cliente, await Api.CrearPersona(cliente, Api.Unico(), apellido + "a"), new() { [1] = 1 });
+            var z = await Crear(cliente, await Api.CrearPersona(cliente, Api.Unico(), apellido + "z"), new() { [1] = 1 });
+            var m = await Crear(cliente, await Api.CrearPersona(cliente, Api.Unico(), apellido + "m"), new() { [1] = 1 });
+
+            Assert.Equal([a, m], Ids(await Listado(cliente, new() { [5] = apellido }, "asc", 5, 0, 2)));
+            Assert.Equal([z], Ids(await Listado(cliente, new() { [5] = apellido }, "asc", 5, 1, 2)));
         }
 
         [Fact]

@@ -1,5 +1,7 @@
 using System.Net;
 using System.Net.Http.Json;
+using Api.Extensions;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace Pruebas
 {
@@ -56,6 +58,32 @@ namespace Pruebas
 
             Assert.Equal(1, listado.GetProperty("recordsTotal").GetInt32());
             Assert.Equal(id, listado.GetProperty("data")[0].GetProperty("idPersona").GetInt64());
+        }
+
+        [Fact]
+        public async Task El_listado_ordena_todas_las_personas_antes_de_tomar_la_pagina()
+        {
+            var cliente = await api.Cliente();
+            var apellido = Api.Unico();
+            var a = await Api.CrearPersona(cliente, Api.Unico(), apellido + "a");
+            var z = await Api.CrearPersona(cliente, Api.Unico(), apellido + "z");
+            var m = await Api.CrearPersona(cliente, Api.Unico(), apellido + "m");
+
+            async Task<long[]> Pagina(int pagina) => Api.Ids(await Api.Json(await cliente.PostAsJsonAsync("api/Persona/Personas", Api.Listado(Columnas, new() { [4] = apellido }, 4, "asc", pagina, 2))), "idPersona");
+            Assert.Equal([a, m], await Pagina(0));
+            Assert.Equal([z], await Pagina(1));
+        }
+
+        [Fact]
+        public async Task WhereDynamic_busca_el_texto_en_una_consulta_de_la_base_de_datos()
+        {
+            var cliente = await api.Cliente();
+            var apellido = Api.Unico();
+            var id = await Api.CrearPersona(cliente, Api.Unico(), apellido);
+
+            using var alcance = api.Services.CreateScope();
+            var personas = alcance.ServiceProvider.GetRequiredService<Repositorio.ApplicationDbContext>().Personas;
+            Assert.Equal([id], personas.WhereDynamic(apellido.ToUpper()).Select(p => p.idpersona).ToList());
         }
 
         [Fact]

@@ -51,6 +51,21 @@ namespace Pruebas
         }
 
         [Fact]
+        public async Task El_listado_ordena_todos_los_usuarios_antes_de_tomar_la_pagina()
+        {
+            var cliente = await api.Cliente();
+            var nombre = Api.Unico();
+            var a = await Crear(cliente, Usuario("u" + Api.Unico(), Api.Unico(), [2], primerNombre: nombre + "a"));
+            var z = await Crear(cliente, Usuario("u" + Api.Unico(), Api.Unico(), [2], primerNombre: nombre + "z"));
+            var m = await Crear(cliente, Usuario("u" + Api.Unico(), Api.Unico(), [2], primerNombre: nombre + "m"));
+
+            var columnas = new[] { "NombreUsuario", "NumeroDocumento", "PrimerNombre", "SegundoNombre", "PrimerApellido", "SegundoApellido" };
+            async Task<long[]> Pagina(int pagina) => Api.Ids(await Api.Json(await cliente.PostAsJsonAsync("api/Usuario/ObtenerUsuarios", Api.Listado(columnas, new() { [2] = nombre }, 2, "asc", pagina, 2))), "idUsuario");
+            Assert.Equal([a, m], await Pagina(0));
+            Assert.Equal([z], await Pagina(1));
+        }
+
+        [Fact]
         public async Task Un_usuario_con_rol_Usuario_ingresa_con_su_clave_y_recibe_403_en_usuarios()
         {
             var administrador = await api.Cliente();

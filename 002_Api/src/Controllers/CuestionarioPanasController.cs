@@ -181,12 +181,12 @@ namespace Api.Controllers
             if (!string.IsNullOrEmpty(parameters.Columns[10].Search.Value))
                 filtroConsulta.FechaFinal = DateTime.Parse(parameters.Columns[10].Search.Value);
             
-            List<EscalaPersona> result = servicioCuestionarioPanas.ObtenerCuestionariosPanas(filtroConsulta, parameters.Start + 1, parameters.Length, out totalRegistros);
+            List<EscalaPersona> result = servicioCuestionarioPanas.ObtenerCuestionariosPanas(filtroConsulta, 1, int.MaxValue, out totalRegistros);
             List<EscalaListadoModel> listado = mapper.Map<List<EscalaListadoModel>>(result);
 
             listado = descending
-               ? [.. listado.AsQueryable().OrderByDynamic(order, OrderDirection.Desc)]
-               : [.. listado.AsQueryable().OrderByDynamic(order, OrderDirection.Asc)];
+               ? [.. listado.AsQueryable().OrderByDynamic(order, OrderDirection.Desc).Skip(parameters.Start * parameters.Length).Take(parameters.Length)]
+               : [.. listado.AsQueryable().OrderByDynamic(order, OrderDirection.Asc).Skip(parameters.Start * parameters.Length).Take(parameters.Length)];
 
             dataTableResultSet.RecordsTotal = totalRegistros;
             dataTableResultSet.RecordsFiltered = totalRegistros;

@@ -105,13 +105,13 @@ public class PersonaController : ControllerBase
         filtroConsultaPersonas.PrimerApellido = parameters.Columns[4].Search.Value;
         filtroConsultaPersonas.SegundoApellido = parameters.Columns[5].Search.Value;
 
-        var personas = servicioPersona.ObtenerPersonas(filtroConsultaPersonas, parameters.Start + 1, parameters.Length, out recordsFiltered);
+        var personas = servicioPersona.ObtenerPersonas(filtroConsultaPersonas, 1, int.MaxValue, out recordsFiltered);
 
         var personasModel = mapper.Map<List<PersonaModel>>(personas);
 
         personasModel = orderByAsc
-        ? personasModel.AsQueryable().OrderByDynamic(orderById, OrderDirection.Asc).ToList()
-        : personasModel.AsQueryable().OrderByDynamic(orderById, OrderDirection.Desc).ToList();
+        ? personasModel.AsQueryable().OrderByDynamic(orderById, OrderDirection.Asc).Skip(parameters.Start * parameters.Length).Take(parameters.Length).ToList()
+        : personasModel.AsQueryable().OrderByDynamic(orderById, OrderDirection.Desc).Skip(parameters.Start * parameters.Length).Take(parameters.Length).ToList();
 
         result.RecordsTotal = recordsFiltered;
         result.RecordsFiltered = recordsFiltered;

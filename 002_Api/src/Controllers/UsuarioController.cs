@@ -94,13 +94,13 @@ public class UsuarioController : ControllerBase
         filtroConsultaUsuario.PrimerApellido = parameter.Columns[4].Search.Value;
         filtroConsultaUsuario.SegundoApellido = parameter.Columns[5].Search.Value;
 
-        var listaUsuario = servicioUsuario.ObtenerUsuarios(filtroConsultaUsuario, parameter.Start + 1, parameter.Length, out recordsFiltered);
+        var listaUsuario = servicioUsuario.ObtenerUsuarios(filtroConsultaUsuario, 1, int.MaxValue, out recordsFiltered);
 
         var usuariosModel = mapper.Map<List<UsuarioListadoModel>>(listaUsuario);
 
         usuariosModel = orderByAsc
-        ? usuariosModel.AsQueryable().OrderByDynamic(orderById, OrderDirection.Asc).ToList()
-        : usuariosModel.AsQueryable().OrderByDynamic(orderById, OrderDirection.Desc).ToList();
+        ? usuariosModel.AsQueryable().OrderByDynamic(orderById, OrderDirection.Asc).Skip(parameter.Start * parameter.Length).Take(parameter.Length).ToList()
+        : usuariosModel.AsQueryable().OrderByDynamic(orderById, OrderDirection.Desc).Skip(parameter.Start * parameter.Length).Take(parameter.Length).ToList();
 
         usuarios.RecordsTotal = recordsFiltered;
         usuarios.RecordsFiltered = recordsFiltered;

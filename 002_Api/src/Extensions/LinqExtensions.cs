@@ -30,9 +30,22 @@ namespace Api.Extensions
 
             try
             {
-                var properties = typeof(T).GetProperties().Where(x => x.CanRead && x.CanWrite && !x.GetGetMethod().IsVirtual);
+                var properties = typeof(T).GetProperties().Where(x => x.CanRead && x.CanWrite && !x.GetGetMethod().IsVirtual && (x.PropertyType == typeof(string) || x.PropertyType.IsValueType));
 
-                sourceList = sourceList.Where(c => properties.Any(p => p.GetValue(c) != null && p.GetValue(c).ToString().Contains(query, StringComparison.InvariantCultureIgnoreCase)));
+                // El filtro se arma como expresión para que el proveedor de la consulta (la base de datos) pueda traducirlo.
+                var paraExpression = Expression.Parameter(typeof(T), "c");
+                Expression filterExpression = Expression.Constant(false);
+                foreach (var property in properties)
+                {
+                    var valueExpression = Expression.Property(paraExpression, property);
+                    var textExpression = property.PropertyType == typeof(string) ? (Expression)valueExpression : Expression.Call(valueExpression, "ToString", null);
+                    var containsExpression = Expression.Call(Expression.Call(textExpression, "ToLower", null), "Contains", null, Expression.Constant(query.ToLower()));
+                    filterExpression = Expression.OrElse(filterExpression, property.PropertyType.IsValueType && Nullable.GetUnderlyingType(property.PropertyType) == null
+                                        ? containsExpression
+                                        : Expression.AndAlso(Expression.NotEqual(valueExpression, Expression.Constant(null, property.PropertyType)), containsExpression));
+                }
+
+                sourceList = sourceList.Where(Expression.Lambda<Func<T, bool>>(filterExpression, paraExpression));
             }
             catch
             { }
