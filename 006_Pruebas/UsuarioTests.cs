@@ -1,6 +1,8 @@
 using System.Net;
 using System.Net.Http.Json;
+using System.Security.Cryptography;
 using System.Text.Json;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace Pruebas
 {
@@ -85,6 +87,27 @@ namespace Pruebas
                 await cliente.DeleteAsync($"api/Usuario/{id}")
             };
             Assert.All(respuestas, r => Assert.Equal(HttpStatusCode.Forbidden, r.StatusCode));
+        }
+
+        [Fact]
+        public async Task La_misma_clave_se_guarda_distinta_en_cada_usuario_y_una_clave_guardada_como_SHA256_sigue_ingresando()
+        {
+            var cliente = await api.Cliente();
+            var nombres = new[] { "u" + Api.Unico(), "u" + Api.Unico() };
+            foreach (var nombre in nombres)
+            {
+                await Crear(cliente, Usuario(nombre, Api.Unico(), [2], clave: "Misma#1"));
+                Assert.Equal(HttpStatusCode.OK, (await api.Ingresar(nombre, "Misma#1")).StatusCode);
+            }
+
+            using var alcance = api.Services.CreateScope();
+            var usuarios = alcance.ServiceProvider.GetRequiredService<Repositorio.ApplicationDbContext>().Usuarios.Where(u => nombres.Contains(u.nombreusuario)).ToList();
+            Assert.NotEqual(usuarios[0].clave, usuarios[1].clave);
+
+            usuarios[0].clave = Convert.ToHexStringLower(SHA256.HashData("Misma#1"u8));
+            alcance.ServiceProvider.GetRequiredService<Repositorio.ApplicationDbContext>().SaveChanges();
+            Assert.Equal(HttpStatusCode.OK, (await api.Ingresar(usuarios[0].nombreusuario, "Misma#1")).StatusCode);
+            Assert.Equal(HttpStatusCode.Unauthorized, (await api.Ingresar(usuarios[0].nombreusuario, "Otra#1")).StatusCode);
         }
 
         [Fact]

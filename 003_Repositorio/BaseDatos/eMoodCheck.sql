@@ -129,12 +129,12 @@ INSERT INTO pregunta VALUES
 INSERT INTO respuesta VALUES
     (1, 'Muy poco o nada', 1), (2, 'Un poco', 2), (3, 'Moderadamente', 3), (4, 'Bastante', 4), (5, 'Extremadamente', 5);
 
--- Usuario administrador inicial; la clave se guarda como la cifra Utilidades.Helpers.EncryptData.EncryptText (SHA-256 en hexadecimal).
+-- Usuario administrador inicial; la clave se guarda como la cifra Utilidades.Helpers.EncryptData.EncryptText (PBKDF2 con sal, "sal:cifra" en Base64).
 INSERT INTO persona (idtipodocumento, numerodocumento, primernombre, segundonombre, primerapellido, segundoapellido,
                      fechanacimiento, idsexo, fechacreacion, idusuariocreacion, fechaactualizacion, idusuarioactualizacion)
 VALUES (1, '1000000000', 'Administrador', '', 'eMoodCheck', '', '1990-01-01', 1, now(), 1, now(), 1);
 
 INSERT INTO usuario (idpersona, nombreusuario, clave, activo, fechacreacion, idusuariocreacion, fechaactualizacion, idusuarioactualizacion)
-VALUES (1, 'admin', encode(sha256(convert_to('Admin2026*', 'UTF8')), 'hex'), true, now(), 1, now(), 1);
+VALUES (1, 'admin', 'nOU5YdRuCegRFBI9UqHeBw==:fDgb62ZfyeuyANPW6Yfsi9AaL/KeSo89lSPyt0A7N5s=', true, now(), 1, now(), 1);
 
 INSERT INTO usuariorol VALUES (1, 1);

@@ -59,7 +59,7 @@ namespace Api.Controllers
                 return NotFound();
             }
 
-            if (!user.Clave.Equals(EncryptData.EncryptText(userLogin.Clave))) return Unauthorized();
+            if (!EncryptData.VerifyText(userLogin.Clave, user.Clave)) return Unauthorized();
 
             List<UsuarioRol> rols = user.UsuariosRol;
             DateTime now = System.DateTime.UtcNow;

@@ -5,12 +5,28 @@ namespace Utilidades.Helpers
 {
     public class EncryptData
     {
+        private const int Iteraciones = 600000;
+
         /// <summary>
-        /// Cifra el texto con SHA-256 (en hexadecimal); el mismo texto da siempre el mismo resultado, así el ingreso puede compararlo.
+        /// Cifra la clave con PBKDF2 (SHA-256) y una sal aleatoria; devuelve "sal:cifra" en Base64, así que la misma clave da cada vez otro resultado y el ingreso la compara con VerifyText.
         /// </summary>
         public static string EncryptText(string texto)
         {
-            return Convert.ToHexStringLower(SHA256.HashData(Encoding.UTF8.GetBytes(texto)));
+            byte[] sal = RandomNumberGenerator.GetBytes(16);
+            return Convert.ToBase64String(sal) + ":" + Convert.ToBase64String(Rfc2898DeriveBytes.Pbkdf2(texto, sal, Iteraciones, HashAlgorithmName.SHA256, 32));
+        }
+
+        /// <summary>
+        /// Indica si el texto es la clave guardada por EncryptText; lee también las claves guardadas antes como SHA-256 en hexadecimal.
+        /// </summary>
+        public static bool VerifyText(string texto, string cifrado)
+        {
+            string[] partes = cifrado.Split(':');
+            if (partes.Length != 2)
+            {
+                return cifrado.Equals(Convert.ToHexStringLower(SHA256.HashData(Encoding.UTF8.GetBytes(texto))));
+            }
+            return CryptographicOperations.FixedTimeEquals(Convert.FromBase64String(partes[1]), Rfc2898DeriveBytes.Pbkdf2(texto, Convert.FromBase64String(partes[0]), Iteraciones, HashAlgorithmName.SHA256, 32));
         }
     }
 }
