@@ -185,8 +185,9 @@ namespace Api.Controllers
             List<EscalaListadoModel> listado = mapper.Map<List<EscalaListadoModel>>(result);
 
             listado = descending
-               ? [.. listado.AsQueryable().OrderByDynamic(order, OrderDirection.Desc).Skip(parameters.Start * parameters.Length).Take(parameters.Length)]
-               : [.. listado.AsQueryable().OrderByDynamic(order, OrderDirection.Asc).Skip(parameters.Start * parameters.Length).Take(parameters.Length)];
+               ? [.. listado.AsQueryable().OrderByDynamic(order, OrderDirection.Desc)]
+               : [.. listado.AsQueryable().OrderByDynamic(order, OrderDirection.Asc)];
+            listado = [.. listado.Skip(parameters.Start * parameters.Length).Take(parameters.Length)];
 
             dataTableResultSet.RecordsTotal = totalRegistros;
             dataTableResultSet.RecordsFiltered = totalRegistros;

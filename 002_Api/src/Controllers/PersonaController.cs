@@ -110,8 +110,9 @@ public class PersonaController : ControllerBase
         var personasModel = mapper.Map<List<PersonaModel>>(personas);
 
         personasModel = orderByAsc
-        ? personasModel.AsQueryable().OrderByDynamic(orderById, OrderDirection.Asc).Skip(parameters.Start * parameters.Length).Take(parameters.Length).ToList()
-        : personasModel.AsQueryable().OrderByDynamic(orderById, OrderDirection.Desc).Skip(parameters.Start * parameters.Length).Take(parameters.Length).ToList();
+        ? personasModel.AsQueryable().OrderByDynamic(orderById, OrderDirection.Asc).ToList()
+        : personasModel.AsQueryable().OrderByDynamic(orderById, OrderDirection.Desc).ToList();
+        personasModel = personasModel.Skip(parameters.Start * parameters.Length).Take(parameters.Length).ToList();
 
         result.RecordsTotal = recordsFiltered;
         result.RecordsFiltered = recordsFiltered;

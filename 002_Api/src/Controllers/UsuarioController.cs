@@ -99,8 +99,9 @@ public class UsuarioController : ControllerBase
         var usuariosModel = mapper.Map<List<UsuarioListadoModel>>(listaUsuario);
 
         usuariosModel = orderByAsc
-        ? usuariosModel.AsQueryable().OrderByDynamic(orderById, OrderDirection.Asc).Skip(parameter.Start * parameter.Length).Take(parameter.Length).ToList()
-        : usuariosModel.AsQueryable().OrderByDynamic(orderById, OrderDirection.Desc).Skip(parameter.Start * parameter.Length).Take(parameter.Length).ToList();
+        ? usuariosModel.AsQueryable().OrderByDynamic(orderById, OrderDirection.Asc).ToList()
+        : usuariosModel.AsQueryable().OrderByDynamic(orderById, OrderDirection.Desc).ToList();
+        usuariosModel = usuariosModel.Skip(parameter.Start * parameter.Length).Take(parameter.Length).ToList();
 
         usuarios.RecordsTotal = recordsFiltered;
         usuarios.RecordsFiltered = recordsFiltered;

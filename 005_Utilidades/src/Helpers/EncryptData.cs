@@ -13,7 +13,7 @@ namespace Utilidades.Helpers
         public static string EncryptText(string texto)
         {
             byte[] sal = RandomNumberGenerator.GetBytes(16);
-            return Convert.ToBase64String(sal) + ":" + Convert.ToBase64String(Rfc2898DeriveBytes.Pbkdf2(texto, sal, Iteraciones, HashAlgorithmName.SHA256, 32));
+            return Convert.ToBase64String(sal) + ":" + Convert.ToBase64String(Cifrar(texto, sal));
         }
 
         /// <summary>
@@ -26,7 +26,12 @@ namespace Utilidades.Helpers
             {
                 return cifrado.Equals(Convert.ToHexStringLower(SHA256.HashData(Encoding.UTF8.GetBytes(texto))));
             }
-            return CryptographicOperations.FixedTimeEquals(Convert.FromBase64String(partes[1]), Rfc2898DeriveBytes.Pbkdf2(texto, Convert.FromBase64String(partes[0]), Iteraciones, HashAlgorithmName.SHA256, 32));
+            return CryptographicOperations.FixedTimeEquals(Convert.FromBase64String(partes[1]), Cifrar(texto, Convert.FromBase64String(partes[0])));
+        }
+
+        private static byte[] Cifrar(string texto, byte[] sal)
+        {
+            return Rfc2898DeriveBytes.Pbkdf2(texto, sal, Iteraciones, HashAlgorithmName.SHA256, 32);
         }
     }
 }
