@@ -1,4 +1,5 @@
 using Entidades;
+using Entidades.Enumerados;
 using Microsoft.EntityFrameworkCore;
 
 namespace Repositorio
@@ -25,7 +26,7 @@ namespace Repositorio
             }
             if (filtro.FechaFinal.HasValue)
             {
-                var fechaFinal = new DateTime(filtro.FechaFinal.Value.Year, filtro.FechaFinal.Value.Month, filtro.FechaFinal.Value.Day, 023, 59, 59);
+                var fechaFinal = new DateTime(filtro.FechaFinal.Value.Year, filtro.FechaFinal.Value.Month, filtro.FechaFinal.Value.Day, 23, 59, 59);
                 registros = registros.Where(a => a.fechaactualizacion <= fechaFinal);
             }
 
@@ -167,7 +168,7 @@ namespace Repositorio
         {
             Modelo.CuestionarioPanas Encuesta = context.CuestionariosPanas.FirstOrDefault(p => p.idcuestionario == escala.Id);
 
-            Encuesta.idestado = 3;
+            Encuesta.idestado = (int)EstadoAtencion.Terminada;
 
             Encuesta.fechaactualizacion = escala.Fecha;
             Encuesta.idusuarioactualizacion = escala.Usuario.IdUsuario;

@@ -1,4 +1,5 @@
 using Entidades;
+using Entidades.Enumerados;
 
 namespace Repositorio
 {
@@ -11,7 +12,7 @@ namespace Repositorio
         public List<Maestro> ObtenerTiposDocumento()
         {
             var documentos = context.TiposDocumento
-                .Where(t => t.idtipodocumento != 2)
+                .Where(t => t.idtipodocumento != (int)TipoDocumento.NIT)
                 .OrderBy(d => d.nombre).Select(d => new Maestro
                 {
                     Id = d.idtipodocumento,
