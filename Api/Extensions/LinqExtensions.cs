@@ -1,32 +1,31 @@
 using System;
 using System.Linq;
 using System.Linq.Expressions;
+using Api.Models.DataTable;
 
 namespace Api.Extensions
 {
     public static class LinqExtensions
     {
-        public static IQueryable<T> OrderByDynamic<T>(this IQueryable<T> query, string orderByMember, Api.Models.DataTable.OrderDirection ascendingDirection)
+        public static IQueryable<T> OrderByDynamic<T>(this IQueryable<T> query, string orderByMember, OrderDirection direction)
         {
             var paraExpression = Expression.Parameter(typeof(T), "c");
-            var selectorExpression = (Expression)paraExpression;
 
-            var orderByExpress = selectorExpression;
+            Expression orderByExpress = paraExpression;
             foreach (var property in orderByMember.Split('.'))
             {
                 orderByExpress = Expression.PropertyOrField(orderByExpress, property);
             }
 
-            var result = ascendingDirection == 0
-                        ? (IOrderedQueryable<T>)Queryable.OrderBy(query.AsQueryable(), (dynamic)Expression.Lambda(orderByExpress, paraExpression))
-                        : (IOrderedQueryable<T>)Queryable.OrderByDescending(query.AsQueryable(), (dynamic)Expression.Lambda(orderByExpress, paraExpression));
-            return result;
+            return direction == OrderDirection.Asc
+                        ? (IOrderedQueryable<T>)Queryable.OrderBy(query, (dynamic)Expression.Lambda(orderByExpress, paraExpression))
+                        : (IOrderedQueryable<T>)Queryable.OrderByDescending(query, (dynamic)Expression.Lambda(orderByExpress, paraExpression));
         }
 
-        public static IQueryable<T> WhereDynamic<T>(this IQueryable<T> sourceList, string query)
+        public static IQueryable<T> WhereDynamic<T>(this IQueryable<T> query, string searchText)
         {
-            if (string.IsNullOrEmpty(query))
-                return sourceList;
+            if (string.IsNullOrEmpty(searchText))
+                return query;
 
             try
             {
@@ -39,17 +38,17 @@ namespace Api.Extensions
                 {
                     var valueExpression = Expression.Property(paraExpression, property);
                     var textExpression = property.PropertyType == typeof(string) ? (Expression)valueExpression : Expression.Call(valueExpression, "ToString", null);
-                    var containsExpression = Expression.Call(Expression.Call(textExpression, "ToLower", null), "Contains", null, Expression.Constant(query.ToLower()));
+                    var containsExpression = Expression.Call(Expression.Call(textExpression, "ToLower", null), "Contains", null, Expression.Constant(searchText.ToLower()));
                     filterExpression = Expression.OrElse(filterExpression, property.PropertyType.IsValueType && Nullable.GetUnderlyingType(property.PropertyType) == null
                                         ? containsExpression
                                         : Expression.AndAlso(Expression.NotEqual(valueExpression, Expression.Constant(null, property.PropertyType)), containsExpression));
                 }
 
-                sourceList = sourceList.Where(Expression.Lambda<Func<T, bool>>(filterExpression, paraExpression));
+                query = query.Where(Expression.Lambda<Func<T, bool>>(filterExpression, paraExpression));
             }
             catch
             { }
-            return sourceList;
+            return query;
         }
     }
 }
