@@ -10,7 +10,7 @@ namespace Repositorio
         {
         }
 
-        public List<EscalaPersona> ObtenerCuestionariosPanas(FiltroConsultaEscalas filtro, int numeroPagina, int tamanoPagina, out int numeroRegistros)
+        public List<EscalaPersona> ObtenerCuestionariosPanas(FiltroConsultaEscalas filtro, int numeroPagina, int tamañoPagina, out int numeroRegistros)
         {
             var registros = context.CuestionariosPanas.Include(e => e.EstadoAtencion).Where(
                 a => (a.Persona.primerapellido.ToLower().Contains(filtro.PrimerApellido.ToLower()) || filtro.PrimerApellido == "") &&
@@ -34,10 +34,8 @@ namespace Repositorio
 
             numeroRegistros = registros.Count();
 
-            var Lista = new List<EscalaPersona>();
-
-            Lista = registros.Skip((numeroPagina - 1) * tamanoPagina).
-                    Take(tamanoPagina).Select(a => new EscalaPersona
+            var Lista = registros.Skip((numeroPagina - 1) * tamañoPagina).
+                    Take(tamañoPagina).Select(a => new EscalaPersona
                     {
                         Id = a.idcuestionario,
                         Fecha = a.fechaactualizacion,
@@ -177,24 +175,24 @@ namespace Repositorio
 
         private void GuardarRespuestasEscala(long id, List<Entidades.RespuestaPregunta> respuestasPregunta)
         {
-            foreach (var respuestas in respuestasPregunta)
+            foreach (var respuestaPregunta in respuestasPregunta)
             {
-                var respuesta = context.RespuestasPreguntaCuestionarioPanas.FirstOrDefault(c => c.idcuestionario == id && c.idpregunta == respuestas.Pregunta.Id);
+                var respuesta = context.RespuestasPreguntaCuestionarioPanas.FirstOrDefault(c => c.idcuestionario == id && c.idpregunta == respuestaPregunta.Pregunta.Id);
                 if (respuesta == null)
                 {
-                    var respuestaPregunta = new Modelo.RespuestaPreguntaCuestionarioPanas
+                    var nuevaRespuesta = new Modelo.RespuestaPreguntaCuestionarioPanas
                     {
                         idcuestionario = id,
-                        idpregunta = respuestas.Pregunta.Id,
-                        idrespuesta = respuestas.Respuesta.Id,
+                        idpregunta = respuestaPregunta.Pregunta.Id,
+                        idrespuesta = respuestaPregunta.Respuesta.Id,
                     };
 
-                    context.RespuestasPreguntaCuestionarioPanas.Add(respuestaPregunta);
+                    context.RespuestasPreguntaCuestionarioPanas.Add(nuevaRespuesta);
                     context.SaveChanges();
                 }
                 else
                 {
-                    respuesta.idrespuesta = respuestas.Respuesta.Id;
+                    respuesta.idrespuesta = respuestaPregunta.Respuesta.Id;
                     context.SaveChanges();
                 }
             }

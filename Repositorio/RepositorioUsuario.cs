@@ -171,8 +171,6 @@ namespace Repositorio
                                         .Include(e => e.Persona.Sexo)
                                         .Include(e => e.Persona.Ciudad)
                                         .Include(e => e.Persona.Ciudad.Departamento)
-                                        .Include(e => e.Persona.Ciudad)
-                                        .Include(e => e.Persona.Ciudad.Departamento)
                                         .Include(e => e.UsuariosRol)
                                         .FirstOrDefault(p => p.idusuario == id);
 
@@ -289,23 +287,23 @@ namespace Repositorio
             var idRolEliminar = new List<long>();
             foreach (var rol in usuariosRol)
             {
-                var etapa = roles.FirstOrDefault(c => c.Rol.Id == rol.idrol);
-                if (etapa == null)
+                var rolAsignado = roles.FirstOrDefault(c => c.Rol.Id == rol.idrol);
+                if (rolAsignado == null)
                 {
                     idRolEliminar.Add(rol.idrol);
                 }
             }
             if (idRolEliminar.Count > 0)
             {
-                var etapasEliminar = context.UsuariosRol.Where(c => idRolEliminar.Contains(c.idrol) && c.idusuario == idUsuario);
-                context.UsuariosRol.RemoveRange(etapasEliminar);
+                var rolesEliminar = context.UsuariosRol.Where(c => idRolEliminar.Contains(c.idrol) && c.idusuario == idUsuario);
+                context.UsuariosRol.RemoveRange(rolesEliminar);
             }
             context.SaveChanges();
 
             foreach (var rol in roles)
             {
-                var etapa = context.UsuariosRol.FirstOrDefault(c => c.idusuario == idUsuario && c.idrol == rol.Rol.Id);
-                if (etapa == null)
+                var rolGuardado = context.UsuariosRol.FirstOrDefault(c => c.idusuario == idUsuario && c.idrol == rol.Rol.Id);
+                if (rolGuardado == null)
                 {
                     var p = new Modelo.UsuarioRol
                     {
