@@ -12,8 +12,8 @@ public class LogFilterAttribute : ExceptionFilterAttribute
         logger = LogManager.GetLogger(typeof(LogFilterAttribute));
     }
 
-    public override void OnException(ExceptionContext Context)
+    public override void OnException(ExceptionContext context)
     {
-        logger.Error(Context.Exception.Message + " - " + Context.Exception.StackTrace);
+        logger.Error(context.Exception.Message + " - " + context.Exception.StackTrace);
     }
 }

@@ -61,8 +61,8 @@ namespace Api.Controllers
 
             if (!EncryptData.VerifyText(userLogin.Clave, user.Clave)) return Unauthorized();
 
-            List<UsuarioRol> rols = user.UsuariosRol;
-            DateTime now = System.DateTime.UtcNow;
+            List<UsuarioRol> roles = user.UsuariosRol;
+            DateTime now = DateTime.UtcNow;
 
             List<Claim> claims = new List<Claim> {
                 new Claim(JwtRegisteredClaimNames.Jti, Guid.NewGuid().ToString()),
@@ -71,18 +71,18 @@ namespace Api.Controllers
                 new Claim(ClaimTypes.Name, userLogin.Usuario)
             };
 
-            rols.ForEach(p =>
+            roles.ForEach(p =>
             {
                 claims.Add(new Claim(ClaimTypes.Role, ((Rol)p.Rol.Id).ToString()));
             });
             byte[] key = Encoding.ASCII.GetBytes(configuration.GetValue<string>("SecretKey"));
-            DateTime utxExpired = DateTime.UtcNow.AddHours(12);
+            DateTime utcExpired = DateTime.UtcNow.AddHours(12);
 
             JwtSecurityTokenHandler handler = new JwtSecurityTokenHandler();
             SymmetricSecurityKey securityKey = new SymmetricSecurityKey(key);
             SigningCredentials credential = new SigningCredentials(securityKey, SecurityAlgorithms.HmacSha256);
 
-            return Ok(new RespuestaModel<string>(handler.WriteToken(new JwtSecurityToken(null, null, claims, now, utxExpired, credential))));
+            return Ok(new RespuestaModel<string>(handler.WriteToken(new JwtSecurityToken(null, null, claims, now, utcExpired, credential))));
         }
     }
 }

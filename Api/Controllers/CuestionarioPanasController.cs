@@ -53,7 +53,7 @@ namespace Api.Controllers
 
             var escala = mapper.Map<EscalaPersona>(escalaModel);
             escala.Fecha = DateTime.Now;
-            escala.Usuario = AuthenticationHelper.GetCurrentUserId(HttpContext);
+            escala.Usuario = AuthenticationHelper.GetCurrentUser(HttpContext);
 
             try
             {
@@ -91,7 +91,7 @@ namespace Api.Controllers
 
             var escala = mapper.Map<EscalaPersona>(escalaModel);
             escala.Fecha = DateTime.Now;
-            escala.Usuario = AuthenticationHelper.GetCurrentUserId(HttpContext);
+            escala.Usuario = AuthenticationHelper.GetCurrentUser(HttpContext);
 
             try
             {
@@ -127,7 +127,7 @@ namespace Api.Controllers
 
             var escala = mapper.Map<EscalaPersona>(terminarModel);
             escala.Fecha = DateTime.Now;
-            escala.Usuario = AuthenticationHelper.GetCurrentUserId(HttpContext);
+            escala.Usuario = AuthenticationHelper.GetCurrentUser(HttpContext);
 
             try
             {

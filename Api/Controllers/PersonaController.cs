@@ -38,7 +38,7 @@ public class PersonaController : ControllerBase
 
         var entidad = mapper.Map<Persona>(personaModel);
         entidad.Fecha = DateTime.Now;
-        entidad.Usuario = AuthenticationHelper.GetCurrentUserId(HttpContext);
+        entidad.Usuario = AuthenticationHelper.GetCurrentUser(HttpContext);
 
         try
         {
@@ -66,7 +66,7 @@ public class PersonaController : ControllerBase
 
         var entidad = mapper.Map<Persona>(personaModel);
         entidad.Fecha = DateTime.Now;
-        entidad.Usuario = AuthenticationHelper.GetCurrentUserId(HttpContext);
+        entidad.Usuario = AuthenticationHelper.GetCurrentUser(HttpContext);
         try
         {
             servicioPersona.ActualizarPersona(entidad);

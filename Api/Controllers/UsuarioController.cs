@@ -136,7 +136,7 @@ public class UsuarioController : ControllerBase
         }
 
         entidad.Fecha = DateTime.Now;
-        entidad.UsuarioActualizacion = AuthenticationHelper.GetCurrentUserId(HttpContext);
+        entidad.UsuarioActualizacion = AuthenticationHelper.GetCurrentUser(HttpContext);
 
         try
         {
@@ -176,7 +176,7 @@ public class UsuarioController : ControllerBase
         }
 
         entidad.Fecha = DateTime.Now;
-        entidad.UsuarioActualizacion = AuthenticationHelper.GetCurrentUserId(HttpContext);
+        entidad.UsuarioActualizacion = AuthenticationHelper.GetCurrentUser(HttpContext);
 
         try
         {

@@ -8,7 +8,7 @@ namespace Api.Helpers
         /// <summary>
         /// Obtiene el usuario que hace la petición, con el identificador que lleva el token en su claim Sid.
         /// </summary>
-        public static Entidades.Usuario GetCurrentUserId(HttpContext httpContext)
+        public static Entidades.Usuario GetCurrentUser(HttpContext httpContext)
         {
             return new Entidades.Usuario { IdUsuario = long.Parse(httpContext.User.FindFirst(ClaimTypes.Sid).Value) };
         }
